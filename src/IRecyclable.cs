@@ -1,0 +1,7 @@
+/**
+ * Anything that can be handed back to its pool.
+ */
+public interface IRecyclable
+{
+    void Kill();
+}

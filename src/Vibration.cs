@@ -1,0 +1,12 @@
+/**
+ * The kinds of haptic feedback.
+ */
+public enum Vibration
+{
+    Failure,
+    Success,
+    Light,
+    Warning,
+    Micro,
+    Medium
+}
