@@ -28,8 +28,12 @@ public sealed class Block : Recyclable<Block>
         gameObject.SetActive(true);
     }
 
+    /**
+     * A pooled block takes no part in a chain that was under way.
+     */
     protected override void OnDisabled()
     {
+        CancelInvoke();
         gameObject.SetActive(false);
     }
 
