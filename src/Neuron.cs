@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /**
@@ -34,6 +35,15 @@ public abstract class Neuron : MonoBehaviour, IPriority
     protected virtual void OnColorSelected(Color color) { }
     protected virtual void OnPurchased(string productID) { }
 
+    /**
+     * Hands an event to every neuron, in priority order.
+     */
+    private static void Send(Action<Neuron> handle)
+    {
+        foreach (Neuron neuron in neurons)
+            handle(neuron);
+    }
+
     public static Level GetCurrentLevel()
     {
         return currentLevel;
@@ -54,51 +64,43 @@ public abstract class Neuron : MonoBehaviour, IPriority
     {
         currentLevel = level;
         playing = false;
-        foreach (Neuron neuron in neurons)
-            neuron.OnRefresh(level);
+        Send(neuron => neuron.OnRefresh(level));
     }
 
     public static void ReadyToStart()
     {
         playing = true;
-        foreach (Neuron neuron in neurons)
-            neuron.OnReadyToStart();
+        Send(neuron => neuron.OnReadyToStart());
     }
 
     public static void LevelEnded(bool won)
     {
         playing = false;
-        foreach (Neuron neuron in neurons)
-            neuron.OnLevelEnded(won);
+        Send(neuron => neuron.OnLevelEnded(won));
     }
 
     public static void Drag(Vector2 pointerPosition)
     {
-        foreach (Neuron neuron in neurons)
-            neuron.OnDrag(pointerPosition);
+        Send(neuron => neuron.OnDrag(pointerPosition));
     }
 
     public static void Tap(Vector2 pointerPosition)
     {
-        foreach (Neuron neuron in neurons)
-            neuron.OnTap(pointerPosition);
+        Send(neuron => neuron.OnTap(pointerPosition));
     }
 
     public static void Release(Vector2 pointerPosition)
     {
-        foreach (Neuron neuron in neurons)
-            neuron.OnRelease(pointerPosition);
+        Send(neuron => neuron.OnRelease(pointerPosition));
     }
 
     public static void BallShot(Vector3 destination, Block target)
     {
-        foreach (Neuron neuron in neurons)
-            neuron.OnBallShot(destination, target);
+        Send(neuron => neuron.OnBallShot(destination, target));
     }
 
     public static void ColorSelected(Color color)
     {
-        foreach (Neuron neuron in neurons)
-            neuron.OnColorSelected(color);
+        Send(neuron => neuron.OnColorSelected(color));
     }
 }
