@@ -141,8 +141,6 @@ public sealed class Progression : Singleton<Progression>
         }
         foreach (Image image in alwaysColoredImages)
             image.color = color;
-        endLevel.color = Color.white;
-        endLevelText.color = color;
         progression.color = color;
         currentTickBoxImage.color = color;
     }
