@@ -25,7 +25,7 @@ public sealed class Shooter : Singleton<Shooter>
     protected override void Awake()
     {
         base.Awake();
-        BALL_SIZE = 0.1f;
+        BALL_SIZE = Parameters.BALL_SIZE;
         ballTransform = transform.GetChild(0);
         ballMeshRenderer = ballTransform.GetComponent<MeshRenderer>();
         growth = new Animatronic.Value(2, Animatronic.Value.LerpType.MagicalSinus, OnGrowth);
@@ -34,7 +34,7 @@ public sealed class Shooter : Singleton<Shooter>
     private void OnGrowth(float value)
     {
         // No scaling while the ball count is hidden, unless the level is won.
-        if (text.enabled == false && !Controller.HasWon())
+        if (!text.enabled && !Controller.HasWon())
             return;
 
         // For example, a value of 0.5 with a BALL_SIZE of 0.1 gives a scale of 0.05.
@@ -45,11 +45,11 @@ public sealed class Shooter : Singleton<Shooter>
 
     protected override void OnRefresh(Level level)
     {
-        // Level 1 always starts on colour 0; other levels sample one.
+        // Level 1 always starts on the tutorial colour; other levels sample one.
         switch ((int) level)
         {
             case 1:
-                SelectColor(0);
+                SelectColor(Parameters.TUTORIAL_START_BALL_COLOR);
                 break;
             default:
                 SelectColor();
@@ -87,7 +87,7 @@ public sealed class Shooter : Singleton<Shooter>
                 isClickRevive = false;
                 // If Revive is not pressed before the countdown ends, OnChronoEnded makes the
                 // level lost.
-                Chrono.Run(3, OnChronoEnded);
+                Chrono.Run(Parameters.TIME_BEFORE_LOSE, OnChronoEnded);
             }
 
             return;
@@ -163,8 +163,8 @@ public sealed class Shooter : Singleton<Shooter>
     {
         if (complete)
         {
-            // Three more balls. selectEasiestColor stays on until the next OnRefresh.
-            Neuron.GetCurrentLevel().ballsLeft += 3;
+            // The extra balls of a continue. selectEasiestColor stays on until the next OnRefresh.
+            Neuron.GetCurrentLevel().ballsLeft += Parameters.EXTRA_BALLS_ON_CONTINUE;
             selectEasiestColor = true;
             text.text = string.Format(FORMATTER, Neuron.GetCurrentLevel().ballsLeft);
             SelectColor();
@@ -179,7 +179,7 @@ public sealed class Shooter : Singleton<Shooter>
 
     private void Play3Balls()
     {
-        CenterText.i.Play(3, "positive2");
+        CenterText.i.Play(Parameters.EXTRA_BALLS_ON_CONTINUE, "positive2");
     }
 
     public void AnticipateShoot()
