@@ -3,7 +3,7 @@ using UnityEngine;
 public sealed class Pivot : Singleton<Pivot> {
 	Animatronic.Value startAnimation;
 	float targetHeight;
-	float spinCount;
+	float spinAngle;
 
 	bool ready = false;
 	float currentAngle = 0.0f;
@@ -49,13 +49,13 @@ public sealed class Pivot : Singleton<Pivot> {
 		targetHeight = y;
 		// Whole turns, made negative so the spin runs in the opposite direction to the drag
 		// rotation.
-		this.spinCount = spinCount * -360.0f;
+		spinAngle = spinCount * -360.0f;
 		startAnimation.PlayForward();
 	}
 
 	void OnAnimation(float value)
 	{
-		transform.eulerAngles = new Vector3(0.0f, spinCount * value, 0.0f);
+		transform.eulerAngles = new Vector3(0.0f, spinAngle * value, 0.0f);
 		transform.position = new Vector3(0.0f, targetHeight * value, 0.0f);
 	}
 

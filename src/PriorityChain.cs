@@ -115,9 +115,9 @@ public sealed class PriorityChain<T> : IEnumerable<T> where T : IPriority
         {
             if (first.GetItem().Equals(item))
             {
-                var second = first;
-                first = second.GetNext();
-                second.Remove();
+                var removed = first;
+                first = removed.GetNext();
+                removed.Remove();
             }
             else
                 break;

@@ -6,7 +6,7 @@ public sealed class Shooter : Singleton<Shooter>
     public GameObject ReviveBtn;
     private bool isClickRevive = false;
     private const string FORMATTER = "{0}";
-    private float BALL_SIZE;
+    private float ballSize;
     private Transform ballTransform;
     private MeshRenderer ballMeshRenderer;
     private Animatronic.Value growth;
@@ -25,7 +25,7 @@ public sealed class Shooter : Singleton<Shooter>
     protected override void Awake()
     {
         base.Awake();
-        BALL_SIZE = Parameters.BALL_SIZE;
+        ballSize = Parameters.BALL_SIZE;
         ballTransform = transform.GetChild(0);
         ballMeshRenderer = ballTransform.GetComponent<MeshRenderer>();
         growth = new Animatronic.Value(2, Animatronic.Value.LerpType.MagicalSinus, OnGrowth);
@@ -37,8 +37,8 @@ public sealed class Shooter : Singleton<Shooter>
         if (!text.enabled && !Controller.HasWon())
             return;
 
-        // For example, a value of 0.5 with a BALL_SIZE of 0.1 gives a scale of 0.05.
-        var size = value * BALL_SIZE;
+        // For example, a value of 0.5 with a ballSize of 0.1 gives a scale of 0.05.
+        var size = value * ballSize;
         
         ballTransform.localScale = new Vector3(size, size, size);
     }
@@ -73,7 +73,7 @@ public sealed class Shooter : Singleton<Shooter>
         SingletonMonoBehaviour<VoiceManager>.instance.ShootVoice();
         Ball ball = Ball.Get();
         
-        ball.Shoot(BALL_SIZE, currentColor, ballTransform.position, destination, target);
+        ball.Shoot(ballSize, currentColor, ballTransform.position, destination, target);
         Level level = Neuron.GetCurrentLevel();
         // Shoot decrements before BallShot, so 0 here means this was the last ball.
         if (level.ballsLeft == 0)
@@ -282,9 +282,9 @@ public sealed class Shooter : Singleton<Shooter>
 
     public void UASetBallSize(float size)
     {
-        BALL_SIZE = size;
+        ballSize = size;
         // Applies at once and scales every later growth.
-        ballTransform.localScale = new Vector3(BALL_SIZE, BALL_SIZE, BALL_SIZE);
+        ballTransform.localScale = new Vector3(ballSize, ballSize, ballSize);
     }
 
     public void UASetBallsLeft(int count)
