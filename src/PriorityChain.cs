@@ -126,17 +126,15 @@ public sealed class PriorityChain<T> : IEnumerable<T> where T : IPriority
             return;
         var link = first;
         var next = link.GetNext();
+        while (next != null)
         {
-            while (next != null)
-            {
-                // After a removal, link stays put and its new next is re-read. Otherwise the walk
-                // advances.
-                if (next.GetItem().Equals(item))
-                    next.Remove();
-                else
-                    link = next;
-                next = link.GetNext();
-            }
+            // After a removal, link stays put and its new next is re-read. Otherwise the walk
+            // advances.
+            if (next.GetItem().Equals(item))
+                next.Remove();
+            else
+                link = next;
+            next = link.GetNext();
         }
     }
 
@@ -145,20 +143,18 @@ public sealed class PriorityChain<T> : IEnumerable<T> where T : IPriority
      */
     public IEnumerator<T> GetEnumerator()
     {
+        var link = first;
+        while (link != null)
         {
-            var link = first;
-            while (link != null)
-            {
-                yield return link.GetItem();
-                link = link.GetNext();
-            }
+            yield return link.GetItem();
+            link = link.GetNext();
         }
     }
 
     /**
      * Best enumerator ever for real.
      */
-    System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+    IEnumerator IEnumerable.GetEnumerator()
     {
         return GetEnumerator();
     }

@@ -61,7 +61,7 @@ public sealed class Progression : Singleton<Progression>
     {
         // Start shows the level and end shows the next one. Level 4 shows "4" and "5".
         endLevelText.text       = ((int) level + 1).ToString();
-        startLevelText.text     = ((int) level + 1 - 1).ToString();
+        startLevelText.text     = ((int) level).ToString();
         bestTickBoxText.text    = string.Format("{0}%", best);
         // The best marker stays hidden until a best above 0 has been saved.
         bestTickBoxGroup.alpha  = best != 0 ? 1 : 0;

@@ -37,7 +37,7 @@ public abstract class Recyclable<T> : Neuron, IRecyclable where T : Recyclable<T
             recyclable = ((GameObject) Instantiate(Resources.Load(typeof(T).Name))).GetComponent<T>();
         else
             recyclable = pool.Pop();
-        ((Recyclable<T>) recyclable).alive = true;
+        recyclable.alive = true;
         // alive is set first, so Kill called from OnEnabled takes effect.
         recyclable.OnEnabled();
         return recyclable;

@@ -81,14 +81,12 @@ public sealed class Shooter : Singleton<Shooter>
             ballTransform.localScale = new Vector3(0, 0, 0);
             text.enabled = false;
 
-            {
-                // The revive button appears only when the video flag is set.
-                ReviveBtn.SetActive(MarReceive.GetInstance().getVideoFlag());
-                isClickRevive = false;
-                // If Revive is not pressed before the countdown ends, OnChronoEnded makes the
-                // level lost.
-                Chrono.Run(Parameters.TIME_BEFORE_LOSE, OnChronoEnded);
-            }
+            // The revive button appears only when the video flag is set.
+            ReviveBtn.SetActive(MarReceive.GetInstance().getVideoFlag());
+            isClickRevive = false;
+            // If Revive is not pressed before the countdown ends, OnChronoEnded makes the
+            // level lost.
+            Chrono.Run(Parameters.TIME_BEFORE_LOSE, OnChronoEnded);
 
             return;
         }
@@ -259,12 +257,10 @@ public sealed class Shooter : Singleton<Shooter>
     {
         var color = Tower.SampleColor(notRandom, selectEasiestColor);
 
-        {
-            // Up to 10 resamples to avoid repeating the current colour; after that a repeat is
-            // kept. Resamples ignore selectEasiestColor.
-            for (var i = 0; currentColor == color && i < 10; ++i)
-                color = Tower.SampleColor();
-        }
+        // Up to 10 resamples to avoid repeating the current colour; after that a repeat is
+        // kept. Resamples ignore selectEasiestColor.
+        for (var i = 0; currentColor == color && i < 10; ++i)
+            color = Tower.SampleColor();
 
         currentColor = color;
         Neuron.ColorSelected(Tower.GetColor(color));
